@@ -87,3 +87,8 @@ public class EventType
     public List<EventData> goodEvent = new List<EventData>();
     public List<EventData> badEvent = new List<EventData>();
 }
+
+[Serializable]
+public class EventData
+{
+}
