@@ -46,6 +46,8 @@ public class Scene
         EC.myBuilding = data.myBuilding;
         EC.Mtype = data.Mtype;
         EC.myMap = data.myMap;
+        EC.canBuildList = new int[0];
+        EC.eventList = new EVENT();
 
         mainMenu = Add("MainMenu", canvas, "SURVIVAL");
         gameOver = Add("GameOverMenu", canvas);
