@@ -160,10 +160,10 @@ public class craftintSystem : MonoBehaviour
 
 				// Each doneAtWatTime slot is a separate production timer.
 				for (int k = 0; k < getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].doneAtWatTime.Length; k++) {
-					// Counts the whole cycles between the slot's time and PrivateTime. The
-					// division is integer division before the rounding: a slot at 30, time 10 and
-					// prosessTime 5 gives 4.
-					int numUpdate = Mathf.RoundToInt((getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].doneAtWatTime[k]-getEvent.PrivateTime)/getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].prosessTime);
+					// Counts the cycles done by PrivateTime, the one that ends at the slot's time
+					// included. The division is integer division before the rounding: a slot at
+					// 10, time 30 and prosessTime 5 gives 5; time 9 gives 0.
+					int numUpdate = Mathf.RoundToInt((getEvent.PrivateTime-getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].doneAtWatTime[k]+getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].prosessTime)/getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].prosessTime);
 					if (getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain.Count > 1) {
 						// Collects the indices of Contain entries whose craftMaterial appears in
 						// the animId list of the tile's type. Only those entries can receive
@@ -179,9 +179,9 @@ public class craftintSystem : MonoBehaviour
 							}
 						}
 
-						// A do-while, so the body runs once before numUpdate is checked. Each pass
-						// adds one unit to a randomly chosen eligible entry.
-						do{
+						// One pass per cycle counted. Each pass adds one unit to a randomly chosen
+						// eligible entry.
+						for(int c = 0; c < numUpdate; c++){
 							int rndC = Random.Range(0,tmpCount);
 							// Entries whose craftMaterial is 0 or less are picked but never
 							// increased.
@@ -194,8 +194,7 @@ public class craftintSystem : MonoBehaviour
 							if(getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain[tmpMatterial[rndC]].craftMCount > getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].maxProduction){
 									getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain[tmpMatterial[rndC]].craftMCount = getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].maxProduction;
 							}
-							numUpdate--;
-						}while(numUpdate >0);
+						}
 					} else {
 						// With one output, all cycles are added at once and then capped at
 						// maxProduction.
@@ -229,21 +228,22 @@ public class craftintSystem : MonoBehaviour
 		if (i <0){
 			tmpBul.Add (new building());
 			tmpBul [tmpBul.Count-1].name = getEvent.myBuilding [tmp].name;
-			// Gives the new entry a one-slot timer array, so the growth step below always takes
-			// the copy path.
-			tmpBul [tmpBul.Count-1].doneAtWatTime = new int[1];
+			// Gives the new entry an empty timer array, so the growth step below adds its first
+			// timer.
+			tmpBul [tmpBul.Count-1].doneAtWatTime = new int[0];
+			// The Contain entries come with the first build only, each with the item the
+			// building yields.
+			for (int j = 0; j < getEvent.myBuilding [tmp].Contain.Count; j++) {
+				tmpBul [tmpBul.Count-1].Contain.Add (new Material ());
+				tmpBul [tmpBul.Count-1].Contain [j].craftMaterial = getEvent.myBuilding [tmp].Contain [j].craftMaterial;
+
+			}
 		}
 		i = tmpBul.FindIndex(GetTheID);
 		tmpBul [i].Quatity++;
+		tmpBul [i].maxQuatity = getEvent.myBuilding[tmp].maxQuatity;
 		tmpBul [i].maxProduction = getEvent.myBuilding[tmp].maxProduction;
 		tmpBul [i].prosessTime = getEvent.myBuilding [tmp].prosessTime;
-		// Contain entries are added on every build, not only the first. The template's craftMCount
-		// is stored into craftMaterial.
-		for (int j = 0; j < getEvent.myBuilding [tmp].Contain.Count; j++) {
-			tmpBul [i].Contain.Add (new Material ());
-			tmpBul [i].Contain [j].craftMaterial = getEvent.myBuilding [tmp].Contain [j].craftMCount;
-
-		}
 		print (tmpBul [i].doneAtWatTime.Length);
 		// Grows the timer array by one and keeps the old slots, so each build adds its own
 		// production timer.

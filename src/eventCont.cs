@@ -475,6 +475,7 @@ public class eventCont : MonoBehaviour {
         {
             EC.myItem[CrateArr[index].Contain[i].craftMaterial].Quatity += CrateArr[index].Contain[i].craftMCount;
             StartCoroutine(displayTextEvent("<color=#B4B4B4FF>receive </color><color=#B6FF5EFF>" + EC.myItem[CrateArr[index].Contain[i].craftMaterial].name + "</color><color=#B4B4B4FF> x " + CrateArr[index].Contain[i].craftMCount + "</color>"));
+            CrateArr[index].Contain[i].craftMCount = 0;
         }
         transform.GetChild(7).gameObject.SetActive(false);
     }

@@ -129,6 +129,45 @@ public class SceneTests
         Assert.Equal((1, 1), (Have("branch"), Have("flint")));
     }
 
+    // the rain collector, building 2: up to 2 of them, one dirty water every 4 hours, at most 3 in stock
+    building BuildRainCollector(params string[] more)
+    {
+        Play(new[] { "new", "build", "pick 2", "make" }.Concat(more).ToArray());
+        return EC.myMap[10].mapy[10].BuildingOnMap.Single();
+    }
+
+    [Fact]
+    public void ABuildingIsBuiltUpToItsMaximumCount()
+    {
+        building built = BuildRainCollector();
+        Assert.True(EC.menuBtn[8].activeSelf);
+        Assert.DoesNotContain("Maximun", Play("pick 2"));
+        Assert.Contains("You Have Built The Maximun Count Of This Building.", Play("make"));
+        Assert.Contains("BUILD is hidden", Play("make"));
+        Assert.Equal((2, 1, 4, 2), (built.Quatity, built.Contain.Count, built.Contain[0].craftMaterial, built.doneAtWatTime.Length));
+    }
+
+    [Fact]
+    public void ABuildingYieldsOneUnitACycleUpToItsMaximum()
+    {
+        Material stock = BuildRainCollector().Contain[0];
+        int[] counts = new[] { 3, 1, 4, 8 }.Select(hours => { EC.CountTime(hours); Play("pick 2"); return stock.craftMCount; }).ToArray();
+        Assert.Equal(new[] { 0, 1, 2, 3 }, counts);
+        Assert.Equal(0, Have("dirty water"));
+    }
+
+    [Fact]
+    public void HarvestMovesTheStockIntoTheItemsOnce()
+    {
+        Material stock = BuildRainCollector().Contain[0];
+        EC.CountTime(8);
+        Assert.Contains("PRODUCED!", Play("pick 2"));
+        Play("close", "harvest", "make");
+        Assert.Equal((2, 0), (Have("dirty water"), stock.craftMCount));
+        Play("harvest", "make");
+        Assert.Equal(2, Have("dirty water"));
+    }
+
     [Fact]
     public void InventoryUsesAndDiscardsWhatIsHeld()
     {
