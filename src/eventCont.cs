@@ -407,10 +407,9 @@ public class eventCont : MonoBehaviour {
     {
 		//count time for sleep, and sleep hour will be decide by player stamina information
 		int SleepTime = Mathf.RoundToInt ((100 - stamina) / 10);
-		RegStamina (SleepTime * 10);
 		// Health only comes back while energy and hydration are above zero, and one hour less is
-		// credited when the player went to sleep with no stamina left. Stamina has already been
-		// restored on the line above, so the else branch only runs when SleepTime is 0.
+		// credited when the player went to sleep with no stamina left. Stamina is restored after
+		// this check, so the check sees the stamina from before the sleep.
 		if (health < 100 && energy > 0 && hydration > 0) {
 			if (stamina > 0) {
 				RegHealth (SleepTime * 5);
@@ -418,6 +417,7 @@ public class eventCont : MonoBehaviour {
 				RegHealth ((SleepTime - 1) * 5);
 			}
 		}
+		RegStamina (SleepTime * 10);
         theTime += SleepTime;
         PrivateTime += SleepTime;
         // This only subtracts 24 once, which is enough because SleepTime is at most 10.
@@ -562,9 +562,9 @@ public class eventCont : MonoBehaviour {
             bool tmpBool = false;
             counter--;
             int newPos = UnityEngine.Random.Range(0, 2);
-            // Range with int arguments excludes its upper bound, so the last entry of animId is
-            // never chosen.
-            int newpx = UnityEngine.Random.Range(0, Mtype[myMap[myX].y[myY]].animId.Length - 1);
+            // Range with int arguments excludes its upper bound, so every entry of animId can be
+            // chosen.
+            int newpx = UnityEngine.Random.Range(0, Mtype[myMap[myX].y[myY]].animId.Length);
             if (newPos == 0)
             {
                 if (UnityEngine.Random.Range(0, 2) == 0)
@@ -716,9 +716,8 @@ public class eventCont : MonoBehaviour {
             idArr[n] = scroll.transform.GetChild(n).GetComponent<craftintSystem>().tmp;
         }
 
-        // The Length - 1 bound means the last BuildAbleBuilding flag is never checked, so that
-        // building is never hidden.
-        for (int n = 0; n < EC.Mtype[EC.myMap[EC.myX].y[EC.myY]].BuildAbleBuilding.Length - 1; n++)
+        // Every BuildAbleBuilding flag is checked, and a building whose flag is off is hidden.
+        for (int n = 0; n < EC.Mtype[EC.myMap[EC.myX].y[EC.myY]].BuildAbleBuilding.Length; n++)
         {
             if (!EC.Mtype[EC.myMap[EC.myX].y[EC.myY]].BuildAbleBuilding[n])
             {
@@ -973,11 +972,11 @@ public class eventCont : MonoBehaviour {
                         int tmp = (myItem[i].spoilTime / myItem[i].DefSpoilTime) * -1 + 1;
                         myItem[i].spoilTime += myItem[i].DefSpoilTime * tmp;
                         myItem[i].Quatity -= tmp;
-                        // If spoiling has used up the whole stack, the timer is reset to the full
-                        // default so a new stack starts fresh, and Quatity can end up below zero
-                        // when more periods passed than units were held.
+                        // If spoiling has used up the whole stack, it is left at 0 and the timer is
+                        // reset to the full default so a new stack starts fresh.
                         if (myItem[i].Quatity < 1)
                         {
+                            myItem[i].Quatity = 0;
                             myItem[i].spoilTime = myItem[i].DefSpoilTime;
                         }
                         if (string.Equals(myItem[i].name , "raw meat") || string.Equals(myItem[i].name , "cooked meat") || string.Equals(myItem[i].name , "smoked meat") || string.Equals(myItem[i].name , "drying meat"))

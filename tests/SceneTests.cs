@@ -122,7 +122,7 @@ public class SceneTests
     public void TheBuildListFollowsTheMapTypeAndAFirePitTurnsCookOn()
     {
         Play("new", "go 5", "go 5", "go 5", "build");
-        Assert.Equal(new[] { 1, 5, 8 }, Enumerable.Range(0, 13).Where(i => !List(1).transform.GetChild(i).gameObject.activeSelf));
+        Assert.Equal(new[] { 1, 5, 8, 13 }, Enumerable.Range(0, 14).Where(i => !List(1).transform.GetChild(i).gameObject.activeSelf));
         Assert.Contains("COOK is hidden", Play("close", "cook"));
         Play("build", "make");
         Assert.True(EC.menuBtn[4].activeSelf);
@@ -192,6 +192,27 @@ public class SceneTests
         EC.stamina = 40;
         Assert.Contains("6:00", Play("sleep"));
         Assert.Equal((100f, 80f), (EC.stamina, EC.health));
+        EC.health = 50;
+        EC.stamina = 0;
+        Assert.Contains("16:00", Play("sleep"));
+        Assert.Equal((100f, 95f), (EC.stamina, EC.health));
+    }
+
+    [Fact]
+    public void HuntingCanCatchTheLastAnimalOfTheMapType()
+    {
+        UnityEngine.Random.InitState(8);
+        Play("new", "hunt");
+        Assert.True(Have("wild boar") > 0);
+    }
+
+    [Fact]
+    public void AStackThatSpoilsCompletelyEndsAtZero()
+    {
+        Play("new");
+        EC.myItem[5].Quatity = 1;
+        EC.CountTime(60);
+        Assert.Equal((0, 1, 24), (Have("raw meat"), Have("rotten meat"), EC.myItem[5].spoilTime));
     }
 
     [Fact]
