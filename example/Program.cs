@@ -10,6 +10,7 @@ using UnityEngine.UI;
 public static class Program
 {
     static readonly string[] menu = { "search", "hunt", "craft", "build", "cook", "inventory", "sleep", "fire", "harvest" };
+    static readonly MethodInfo update = typeof(eventCont).GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic);
 
     public static void Main()
     {
@@ -32,6 +33,7 @@ public static class Program
             string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             GameObject open = Array.Find(scene.screens, s => s.activeInHierarchy);
             GameObject button = null;
+            int menuIndex = Array.IndexOf(menu, words[0]);
             switch (words[0])
             {
                 case "new": button = scene.mainMenu.transform.GetChild(0).gameObject; break;
@@ -46,7 +48,7 @@ public static class Program
                 case "ok": button = scene.popup.transform.GetChild(3).gameObject; break;
                 case "next": button = Array.Find(Children(scene.tutorial), p => p.activeSelf).transform.GetChild(0).gameObject; break;
                 case "clear": button = scene.textUI.transform.parent.GetChild(1).gameObject; break;
-                default: button = Array.IndexOf(menu, words[0]) < 0 ? null : scene.controller.menuBtn[Array.IndexOf(menu, words[0])]; break;
+                default: button = menuIndex < 0 ? null : scene.controller.menuBtn[menuIndex]; break;
             }
             if (button != null)
             {
@@ -65,7 +67,7 @@ public static class Program
         {
             try
             {
-                typeof(eventCont).GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(script, null);
+                update.Invoke(script, null);
             }
             catch (TargetInvocationException e)
             {

@@ -26,14 +26,13 @@ public class Scene
     // craft, build, cook and inventory screens, then the harvest panel: child 0 is each one's close
     // button; a screen's list is child 1, its detail panel child 2 and the discard button child 3
     public readonly GameObject[] screens = new GameObject[5];
-    readonly GameObject prefabs;
 
     public Scene()
     {
         GameObject.NewScene();
         GameObject controllerObject = new GameObject("EventController") { tag = "eventController" };
         GameObject canvas = new GameObject("Canvas");
-        prefabs = new GameObject("Prefabs");
+        GameObject prefabs = new GameObject("Prefabs");
         prefabs.SetActive(false);
         roots.Add(controllerObject);
         roots.Add(canvas);
