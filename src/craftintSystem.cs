@@ -364,8 +364,8 @@ public class craftintSystem : MonoBehaviour
 
 	/// <summary>
 	/// Removes sibling entries whose item count has reached 0. DestroyImmediate shrinks childCount
-	/// at once. If this entry is itself empty, the selection first moves to a neighbour and then
-	/// this entry is destroyed.
+	/// at once. If this entry is itself empty, the selection first moves to a neighbour, this entry
+	/// is destroyed and the panel shows the neighbour.
 	/// </summary>
 	public void reflashInventory() {
 		bool tmpBool = false;
@@ -394,6 +394,7 @@ public class craftintSystem : MonoBehaviour
 				DestroyImmediate (this.transform.parent.GetChild (numUpdate).gameObject);
 
 			}
+			craftPannel.GetComponent<craftintSystem> ().craftPannel.GetComponent<craftintSystem> ().UpdateInventoryData ();
 		}
 	}
     /// <summary>

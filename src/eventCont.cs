@@ -848,7 +848,7 @@ public class eventCont : MonoBehaviour {
                 tmpCraftPannel.gameObject.transform.GetChild(0).GetComponent<craftintSystem>().setTmpID();
                 tmpCraftPannel.GetComponent<RectTransform>().localPosition = scrollLocalPosition[3];
             }
-            tmpCraftPannel.gameObject.transform.GetChild(0).GetComponent<craftintSystem>().UpdateInventoryData();
+            Pannel.GetComponent<craftintSystem>().craftPannel.GetComponent<craftintSystem>().UpdateInventoryData();
         }
     }
 

@@ -185,6 +185,20 @@ public class SceneTests
     }
 
     [Fact]
+    public void TheInventoryPanelShowsTheEntryItActsOn()
+    {
+        craftintSystem panel = scene.screens[3].transform.GetChild(2).GetComponent<craftintSystem>();
+        Play("new", "inventory", "pick 4", "drop");
+        Assert.Equal("BOTTLED WATER", panel.transform.GetChild(0).GetComponent<Text>().text);
+        Play("make");
+        Assert.Equal((1, 2), (Have("bottled water"), Have("berries")));
+        Play("close");
+        EC.myItem[8].Quatity = 0;
+        Play("inventory");
+        Assert.Equal(("FLINT", "flint"), (panel.transform.GetChild(0).GetComponent<Text>().text, EC.myItem[panel.tmp].name));
+    }
+
+    [Fact]
     public void SleepRestoresStaminaAndHealthAndSpendsTheHours()
     {
         Play("new");
