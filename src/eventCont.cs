@@ -741,8 +741,6 @@ public class eventCont : MonoBehaviour {
         GameObject tmpCraftPannel = menu;
         List<building> Crates = EC.myMap[EC.myX].mapy[EC.myY].BuildingOnMap;
 
-        tmpCraftPannel.transform.GetChild(0).GetComponent<craftintSystem>().setTmpID();
-        tmpCraftPannel.transform.GetChild(0).GetComponent<craftintSystem>().UpdateCraftData();
         for (int i = 0; i < tmpCraftPannel.transform.childCount; i++)
         {
             tmpCraftPannel.transform.GetChild(i).GetChild(0).GetComponent<Text>().text = EC.myItem[tmpCraftPannel.transform.GetChild(i).GetComponent<craftintSystem>().tmp].name.ToUpper();
@@ -782,6 +780,15 @@ public class eventCont : MonoBehaviour {
         }
         //initialpannel position
         tmpCraftPannel.GetComponent<RectTransform>().localPosition = EC.scrollLocalPosition[2];
+        for (int i = 0; i < tmpCraftPannel.transform.childCount; i++)
+        {
+            if (tmpCraftPannel.transform.GetChild(i).gameObject.activeSelf)
+            {
+                tmpCraftPannel.transform.GetChild(i).GetComponent<craftintSystem>().setTmpID();
+                tmpCraftPannel.transform.GetChild(i).GetComponent<craftintSystem>().UpdateCraftData();
+                break;
+            }
+        }
 
     }
     //for when player enter to some portals, some continues should play one time before exits the page

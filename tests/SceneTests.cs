@@ -119,6 +119,15 @@ public class SceneTests
     }
 
     [Fact]
+    public void ADryingRackAloneCooksOnlyDryingMeat()
+    {
+        Play("new");
+        (EC.myItem[20].Quatity, EC.myItem[22].Quatity, EC.myItem[5].Quatity, EC.myItem[0].Quatity) = (3, 1, 3, 5);
+        Play("build", "pick 6", "make", "close", "cook", "make");
+        Assert.Equal((1, 0), (Have("drying meat"), Have("cooked meat")));
+    }
+
+    [Fact]
     public void TheBuildListFollowsTheMapTypeAndAFirePitTurnsCookOn()
     {
         Play("new", "go 5", "go 5", "go 5", "build");
