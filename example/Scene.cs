@@ -144,7 +144,15 @@ public class Scene
             Button("INVENTORY", menu, () => { EC.singelOn(screens[3]); EC.setNormalOpen(); EC.updateInventoryMenu(inventoryPanel); }),
             Button("SLEEP", menu, () => EC.sleep()),
             Button("FIRE WOOD", menu, () => EC.addFireWood()),
-            Button("HARVEST", menu, () => { EC.singelOn(harvestPanel); EC.singelOn(harvestPanel.transform.GetChild(7).gameObject); }),
+            Button("HARVEST", menu, () =>
+            {
+                // the stock is counted as picking the building's build entry counts it
+                craftintSystem built = EC.SCROLLList[1].transform.GetChild(harvestEC.tmp).GetComponent<craftintSystem>();
+                built.setTmpID();
+                built.UpdataBuildData();
+                EC.singelOn(harvestPanel);
+                EC.singelOn(harvestPanel.transform.GetChild(7).gameObject);
+            }),
         };
 
         popup = EC.newDisplayTxt = Add("newDisplayTxt", gameUI);

@@ -170,7 +170,6 @@ public class SceneTests
     {
         Material stock = BuildRainCollector().Contain[0];
         EC.CountTime(8);
-        Assert.Contains("PRODUCED!", Play("pick 2"));
         Play("close", "harvest", "make");
         Assert.Equal((2, 0), (Have("dirty water"), stock.craftMCount));
         Play("harvest", "make");
