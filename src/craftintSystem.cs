@@ -72,7 +72,7 @@ public class craftintSystem : MonoBehaviour
                 tmpBufString = tmpBufString + "Hydration +" + getEvent.myItem[tmp].itemPower/2 + "\n";
                 break;
             case item.itemType.potion:
-                tmpBufString = tmpBufString + "" + tmpMtr + "Health +" + getEvent.myItem[tmp].itemPower + "\n";
+                tmpBufString = tmpBufString + "Health +" + getEvent.myItem[tmp].itemPower + "\n";
                 break;
             case item.itemType.poison:
                 // A quarter of the power, by integer division: power 10 gives Energy +2.
@@ -294,7 +294,7 @@ public class craftintSystem : MonoBehaviour
 
     /// <summary>
     /// Fills the panel for an inventory entry. Child 4 is the use button. It is hidden for
-    /// resources, tools and weapons, and shown for the other listed types.
+    /// resources, tools, weapons and guns, and shown for the other listed types.
     /// </summary>
     public void UpdateInventoryData() {
         var getEvent = GameObject.FindGameObjectWithTag("eventController").GetComponent<eventCont>();
@@ -305,6 +305,7 @@ public class craftintSystem : MonoBehaviour
             case item.itemType.rescour:  craftPannel.transform.GetChild(4).gameObject.SetActive(false); break;
            case item.itemType.tools: craftPannel.transform.GetChild(4).gameObject.SetActive(false); break;
            case item.itemType.weapons:
+           case item.itemType.gun:
                 tmpBufString = tmpBufString + "Attack +" + getEvent.myItem[tmp].itemPower + "\n";
                 craftPannel.transform.GetChild(4).gameObject.SetActive(false); break;
             case item.itemType.food:
@@ -379,6 +380,8 @@ public class craftintSystem : MonoBehaviour
 					numUpdate = i;	
 				} else {
 					DestroyImmediate (this.transform.parent.GetChild (i).gameObject);
+					// The next entry has moved into position i, so it is checked next.
+					i--;
 				}
 			}
 		}
@@ -411,18 +414,14 @@ public class craftintSystem : MonoBehaviour
                 case item.itemType.tools: break;
                 case item.itemType.weapons: break;
                 case item.itemType.food: getEvent.RegEnergy(getEvent.myItem[tmp].itemPower);
-		getEvent.weight = getEvent.weight - getEvent.myItem [tmp].weight;
                     break;
                 case item.itemType.drink: getEvent.RegHydration(getEvent.myItem[tmp].itemPower);
-		getEvent.weight = getEvent.weight - getEvent.myItem [tmp].weight;
                     break;
                 case item.itemType.foodNDrink: getEvent.RegEnergy(getEvent.myItem[tmp].itemPower); getEvent.RegHydration(getEvent.myItem[tmp].itemPower/2);
-		getEvent.weight = getEvent.weight - getEvent.myItem [tmp].weight;
                     break;
                 case item.itemType.potion: getEvent.RegHealth(getEvent.myItem[tmp].itemPower);
-		getEvent.weight = getEvent.weight - getEvent.myItem [tmp].weight;
                     break;
-                case item.itemType.poison: int tmpN = getEvent.myItem[tmp].itemPower / 4; getEvent.RegEnergy(tmpN); getEvent.ConsumHealth(getEvent.myItem[tmp].itemPower); getEvent.weight = getEvent.weight - getEvent.myItem [tmp].weight;
+                case item.itemType.poison: int tmpN = getEvent.myItem[tmp].itemPower / 4; getEvent.RegEnergy(tmpN); getEvent.ConsumHealth(getEvent.myItem[tmp].itemPower);
                     break;
                 case item.itemType.eq: break;
 			case item.itemType.animal:

@@ -167,19 +167,15 @@ public class eventCont : MonoBehaviour {
 			TimeTxt.GetComponent<Text> ().text = string.Empty + theTime + ":00";
 			if (theTime > 2 && theTime <= 14) 
 			{
-				// These three branches are overwritten by the assignment straight after them, so
-				// only temp = baseTemp + theTime takes effect.
+				//calculate temperture by the hour of the day
 				temp = baseTemp + ((theTime - 8) * tempSUM);
 			} else if (theTime > 14) {
 				temp = baseTemp + ((22 - theTime) * tempSUM);
 			} else {
 				temp = baseTemp + ((8 - theTime + 14 - 24) * tempSUM);
 			}
-			//calculate temperture
-			temp = baseTemp + theTime;
-			// Day rollover here uses a strict greater-than, while sleep uses greater-or-equal, so
-			// a theTime of exactly 24 stays on the clock until the next Update or sleep.
-			if (theTime > 24) 
+			// Day rollover at 24 or more, as in sleep.
+			if (theTime >= 24) 
 			{
 				theTime -= 24;
 				day++;
@@ -230,9 +226,6 @@ public class eventCont : MonoBehaviour {
 		for (int n = 0; n < myItem.Count; n++)					
 		{
 			myItem [n].Quatity = 0;
-            // Quantities are all zero at this point, but weight still adds one unit of every
-            // item's weight.
-            weight += myItem [n].weight;
             // Saved or edited spoil times above 998 are brought back to the default, while values
             // from 900 to 998 are left untouched and still never count down in CountTime.
             if (myItem[n].spoilTime > 998)
@@ -263,6 +256,11 @@ public class eventCont : MonoBehaviour {
         myItem[20].Quatity = 3;
 		myItem [21].Quatity = 1;
 		myItem [46].Quatity = 3;
+        //the weight of the items held at the begginning of the game
+        for (int n = 0; n < myItem.Count; n++)
+        {
+            weight += myItem [n].weight * myItem [n].Quatity;
+        }
 		OnOffForEnterMap ();
 	}
 
@@ -503,8 +501,8 @@ public class eventCont : MonoBehaviour {
                 int tmpQty = UnityEngine.Random.Range(1, 5);
                 bool tmpNewTxt = false;
                 myItem[arrItem[arrSelect]].Quatity += tmpQty;
-                // Weight goes up by one unit's weight even when tmpQty units are added.
-                weight += myItem[arrItem[arrSelect]].weight;
+                // Weight goes up by the weight of all tmpQty units added.
+                weight += myItem[arrItem[arrSelect]].weight * tmpQty;
                 // Names that were already found are merged into one entry, so i counts distinct
                 // names and can never pass 5.
                 for (int m = 0; m < 5; m++)
@@ -1045,11 +1043,12 @@ public class eventCont : MonoBehaviour {
 	{
 		BinaryFormatter bf = new BinaryFormatter();
 		// The binder is set before Deserialize so that the save file can only create the types
-		// SaveFileBinder allows. A missing file throws from File.Open.
+		// SaveFileBinder allows. A missing file throws from File.Open, and the file is closed even
+		// when Deserialize throws.
 		bf.Binder = new SaveFileBinder();
 		FileStream file = File.Open(Application.persistentDataPath + "/theServiverGameSaveFile.dat", FileMode.Open);
-		DataBase db = (DataBase)bf.Deserialize (file);
-		file.Close ();
+		DataBase db;
+		try { db = (DataBase)bf.Deserialize (file); } finally { file.Close (); }
         baseTemp = db.baseTemp;
         temp = db.temp;
         tempSUM = db.tempSUM;

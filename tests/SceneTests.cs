@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -34,6 +35,7 @@ public class SceneTests
         Assert.Equal(new[] { 2, 2, 3, 1, 3 }, new[] { 8, 19, 20, 21, 46 }.Select(i => EC.myItem[i].Quatity));
         Assert.Equal(EC.Mtype[EC.myMap[10].y[10]].WatIsOn, EC.menuBtn.Select(b => b.activeSelf));
         Assert.True(scene.gameUI.activeSelf && !scene.mainMenu.activeSelf);
+        Assert.Equal(6.4f, EC.weight, 3);
     }
 
     [Fact]
@@ -80,6 +82,7 @@ public class SceneTests
     void AssertFound(string command, string lead)
     {
         int[] before = EC.myItem.Select(i => i.Quatity).ToArray();
+        float weight = EC.weight;
         Play(command);
         string found = scene.popup.transform.GetChild(1).GetComponent<Text>().text;
         Assert.StartsWith(lead, found);
@@ -91,6 +94,7 @@ public class SceneTests
             }
         }
         Assert.Equal(found.Split(',').Length, EC.myItem.Where((it, i) => it.Quatity > before[i]).Count());
+        Assert.Equal(weight + EC.myItem.Select((it, i) => it.weight * (it.Quatity - before[i])).Sum(), EC.weight, 3);
         Play("ok");
     }
 
@@ -166,6 +170,19 @@ public class SceneTests
     }
 
     [Fact]
+    public void ABuildingWithTwoOutputsYieldsNothingBeforeACycleEnds()
+    {
+        // the forest's rabbit and deer
+        EC.myBuilding[2].Contain.Add(new Material { craftMaterial = 34 });
+        EC.myBuilding[2].Contain[0].craftMaterial = 33;
+        List<Material> stock = BuildRainCollector("pick 2").Contain;
+        Assert.Equal(0, stock.Sum(m => m.craftMCount));
+        EC.CountTime(4);
+        Play("pick 2");
+        Assert.Equal(1, stock.Sum(m => m.craftMCount));
+    }
+
+    [Fact]
     public void HarvestMovesTheStockIntoTheItemsOnce()
     {
         Material stock = BuildRainCollector().Contain[0];
@@ -183,8 +200,10 @@ public class SceneTests
         EC.energy = 50;
         Play("make");
         Assert.Equal((55f, 1), (EC.energy, Have("berries")));
+        Assert.Equal(6.2f, EC.weight, 3);
         Play("drop");
         Assert.Equal(0, Have("berries"));
+        Assert.Equal(6f, EC.weight, 3);
         Assert.Equal(4, List(3).transform.childCount);
         craftintSystem panel = scene.screens[3].transform.GetChild(2).GetComponent<craftintSystem>();
         panel.tmp = 5;
@@ -204,6 +223,12 @@ public class SceneTests
         EC.myItem[8].Quatity = 0;
         Play("inventory");
         Assert.Equal(("FLINT", "flint"), (panel.transform.GetChild(0).GetComponent<Text>().text, EC.myItem[panel.tmp].name));
+        // a gun picked after a drink shows its attack and has no use button
+        EC.myItem[32].Quatity = 1;
+        Play("close", "inventory", "pick 3", "pick 4");
+        Assert.Contains("Attack +30", panel.transform.GetChild(5).GetComponent<Text>().text);
+        Assert.Contains("USE is hidden", Play("make"));
+        Assert.Equal(1, Have("hunting rifle"));
     }
 
     [Fact]
