@@ -165,9 +165,9 @@ public class eventCont : MonoBehaviour {
 			StaminaBar.GetComponent<Slider> ().value = stamina;
 			DayTxt.GetComponent<Text> ().text = string.Empty + day + string.Empty;
 			TimeTxt.GetComponent<Text> ().text = string.Empty + theTime + ":00";
+			//calculate temperture by the hour of the day
 			if (theTime > 2 && theTime <= 14) 
 			{
-				//calculate temperture by the hour of the day
 				temp = baseTemp + ((theTime - 8) * tempSUM);
 			} else if (theTime > 14) {
 				temp = baseTemp + ((22 - theTime) * tempSUM);
