@@ -168,12 +168,12 @@ public class craftintSystem : MonoBehaviour
 						// Collects the indices of Contain entries whose craftMaterial appears in
 						// the animId list of the tile's type. Only those entries can receive
 						// random output. Each match takes one slot.
-						int[] tmpMatterial = new int[getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain.Count];
+						int[] eligible = new int[getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain.Count];
 						int tmpCount = 0;
 						for(int idType = 0; idType < getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain.Count;idType++){
-							for(int idTypc = 0; idTypc < getEvent.Mtype[getEvent.myMap[getEvent.myX].y[getEvent.myY]].animId.Length;idTypc++){
-								if(getEvent.Mtype[getEvent.myMap[getEvent.myX].y[getEvent.myY]].animId[idTypc] == getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap[i].Contain[idType].craftMaterial){
-									tmpMatterial[tmpCount] = idType;
+							for(int idAnim = 0; idAnim < getEvent.Mtype[getEvent.myMap[getEvent.myX].y[getEvent.myY]].animId.Length;idAnim++){
+								if(getEvent.Mtype[getEvent.myMap[getEvent.myX].y[getEvent.myY]].animId[idAnim] == getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap[i].Contain[idType].craftMaterial){
+									eligible[tmpCount] = idType;
 									tmpCount++;
 								}
 							}
@@ -185,14 +185,14 @@ public class craftintSystem : MonoBehaviour
 							int rndC = Random.Range(0,tmpCount);
 							// Entries whose craftMaterial is 0 or less are picked but never
 							// increased.
-							if(getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain[tmpMatterial[rndC]].craftMaterial>0){
-							getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain [tmpMatterial[rndC]].craftMCount = getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain [tmpMatterial[rndC]].craftMCount + 1;
+							if(getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain[eligible[rndC]].craftMaterial>0){
+							getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain [eligible[rndC]].craftMCount = getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain [eligible[rndC]].craftMCount + 1;
 							}
 
 							// Stock is capped at maxProduction. Anything over the cap is lost, not
 							// carried over.
-							if(getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain[tmpMatterial[rndC]].craftMCount > getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].maxProduction){
-									getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain[tmpMatterial[rndC]].craftMCount = getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].maxProduction;
+							if(getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain[eligible[rndC]].craftMCount > getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].maxProduction){
+									getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain[eligible[rndC]].craftMCount = getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].maxProduction;
 							}
 						}
 					} else {
@@ -370,14 +370,14 @@ public class craftintSystem : MonoBehaviour
 	/// </summary>
 	public void reflashInventory() {
 		bool tmpBool = false;
-		int numUpdate = 0;
+		int thisIndex = 0;
 		eventCont getEvent = GameObject.FindWithTag ("eventController").GetComponent<eventCont> ();
 		for (int i = 0; i < this.transform.parent.childCount; i++) {
 			int tmpi = this.transform.parent.GetChild (i).GetComponent<craftintSystem> ().tmp;
 			if (getEvent.myItem [tmpi].Quatity == 0) {
 				if (this.transform.parent.GetChild (i).gameObject == this.gameObject) {
 					tmpBool = true;
-					numUpdate = i;	
+					thisIndex = i;	
 				} else {
 					DestroyImmediate (this.transform.parent.GetChild (i).gameObject);
 					// The next entry has moved into position i, so it is checked next.
@@ -388,13 +388,13 @@ public class craftintSystem : MonoBehaviour
 		if (tmpBool && this.transform.parent.childCount>1) {
 			// If this entry is the last one, the previous entry is selected. Otherwise the next
 			// one is.
-			if (numUpdate == this.transform.parent.childCount-1) {
-				this.transform.parent.GetChild (numUpdate - 1).GetComponent<craftintSystem> ().setTmpID ();
-				DestroyImmediate (this.transform.parent.GetChild (numUpdate).gameObject);
+			if (thisIndex == this.transform.parent.childCount-1) {
+				this.transform.parent.GetChild (thisIndex - 1).GetComponent<craftintSystem> ().setTmpID ();
+				DestroyImmediate (this.transform.parent.GetChild (thisIndex).gameObject);
 
 			} else {
-				this.transform.parent.GetChild (numUpdate + 1).GetComponent<craftintSystem> ().setTmpID ();
-				DestroyImmediate (this.transform.parent.GetChild (numUpdate).gameObject);
+				this.transform.parent.GetChild (thisIndex + 1).GetComponent<craftintSystem> ().setTmpID ();
+				DestroyImmediate (this.transform.parent.GetChild (thisIndex).gameObject);
 
 			}
 			craftPannel.GetComponent<craftintSystem> ().craftPannel.GetComponent<craftintSystem> ().UpdateInventoryData ();

@@ -438,19 +438,19 @@ public class eventCont : MonoBehaviour {
     }
 
     //see does playe have enock craftable material
-    private bool ChackForMaterial(List<Material> target)
+    private bool CheckForMaterial(List<Material> target)
     {
         // Every material is checked with no early exit. The result is false if any count is short.
-        bool IsTrue = true;
+        bool hasEnough = true;
         eventCont EC = GameObject.FindGameObjectWithTag("eventController").GetComponent<eventCont>();
         for(int i =0;i<target.Count;i++)
         {
             if (EC.myItem[target[i].craftMaterial].Quatity < target[i].craftMCount)
             {
-                IsTrue = false;
+                hasEnough = false;
             }
         }
-        return IsTrue;
+        return hasEnough;
     }
 
     //harvest activity
@@ -466,14 +466,14 @@ public class eventCont : MonoBehaviour {
         eventCont EC = GameObject.FindGameObjectWithTag("eventController").GetComponent<eventCont>();
         // The building picked by tmp is found on the current cell by name. If none is there,
         // FindIndex returns -1 and the indexing below throws.
-        List<building> CrateArr = EC.myMap[EC.myX].mapy[EC.myY].BuildingOnMap;
+        List<building> buildings = EC.myMap[EC.myX].mapy[EC.myY].BuildingOnMap;
         tmpString = EC.myBuilding[tmp].name;
-        int index = CrateArr.FindIndex(GetTheID);
-        for (int i = 0; i < CrateArr[index].Contain.Count; i++)
+        int index = buildings.FindIndex(GetTheID);
+        for (int i = 0; i < buildings[index].Contain.Count; i++)
         {
-            EC.myItem[CrateArr[index].Contain[i].craftMaterial].Quatity += CrateArr[index].Contain[i].craftMCount;
-            StartCoroutine(displayTextEvent("<color=#B4B4B4FF>receive </color><color=#B6FF5EFF>" + EC.myItem[CrateArr[index].Contain[i].craftMaterial].name + "</color><color=#B4B4B4FF> x " + CrateArr[index].Contain[i].craftMCount + "</color>"));
-            CrateArr[index].Contain[i].craftMCount = 0;
+            EC.myItem[buildings[index].Contain[i].craftMaterial].Quatity += buildings[index].Contain[i].craftMCount;
+            StartCoroutine(displayTextEvent("<color=#B4B4B4FF>receive </color><color=#B6FF5EFF>" + EC.myItem[buildings[index].Contain[i].craftMaterial].name + "</color><color=#B4B4B4FF> x " + buildings[index].Contain[i].craftMCount + "</color>"));
+            buildings[index].Contain[i].craftMCount = 0;
         }
         transform.GetChild(7).gameObject.SetActive(false);
     }
@@ -499,7 +499,7 @@ public class eventCont : MonoBehaviour {
                 int arrSelect = UnityEngine.Random.Range(0, arrItem.Length - n);
                 isNew = true;
                 int tmpQty = UnityEngine.Random.Range(1, 5);
-                bool tmpNewTxt = false;
+                bool isListed = false;
                 myItem[arrItem[arrSelect]].Quatity += tmpQty;
                 // Weight goes up by the weight of all tmpQty units added.
                 weight += myItem[arrItem[arrSelect]].weight * tmpQty;
@@ -510,10 +510,10 @@ public class eventCont : MonoBehaviour {
                     if (tmpNameArr[m] == myItem[arrItem[arrSelect]].name)
                     {
                         tmpNameQuantity[m] += tmpQty;
-                        tmpNewTxt = true;
+                        isListed = true;
                     }
                 }
-                if (!tmpNewTxt)
+                if (!isListed)
                 {
                     i += 1;
                     tmpNameArr[i - 1] = string.Empty + myItem[arrItem[arrSelect]].name + string.Empty;
@@ -521,16 +521,16 @@ public class eventCont : MonoBehaviour {
                 }
             }
         }
-        string tmpString = "You found ";
+        string tmpTxt = "You found ";
         for (int n = 0; n < i; n++)
         {
             if (n < i - 1)
             {
-                tmpString += (string.Empty + tmpNameArr[n] + " x" + tmpNameQuantity[n] + " , ");
+                tmpTxt += (string.Empty + tmpNameArr[n] + " x" + tmpNameQuantity[n] + " , ");
             }
             else
             {
-                tmpString += (string.Empty + tmpNameArr[n] + " x" + tmpNameQuantity[n] + string.Empty);
+                tmpTxt += (string.Empty + tmpNameArr[n] + " x" + tmpNameQuantity[n] + string.Empty);
             }
         }
         if (!isNew)
@@ -541,7 +541,7 @@ public class eventCont : MonoBehaviour {
         else
         {
             newDisplayTxt.gameObject.SetActive(true);
-            newDisplayTxt.GetComponent<txtDisplay>().setString("SEARCHING...", tmpString, "1 hour"); 
+            newDisplayTxt.GetComponent<txtDisplay>().setString("SEARCHING...", tmpTxt, "1 hour"); 
         }
     }
 
@@ -552,24 +552,24 @@ public class eventCont : MonoBehaviour {
         string[] tmpArr = new string[8];
         int[] tmpQua = new int[8];
         // The loop body runs 7 times, with counter going from 8 down to 1. Each pass catches with
-        // probability 1/2 * 1/2, and nudWay stays within the 8 slots.
+        // probability 1/2 * 1/2, and caughtKinds stays within the 8 slots.
         int counter = 8;
-        int nudWay = 0;
+        int caughtKinds = 0;
         do
         {
             bool tmpBool = false;
             counter--;
-            int newPos = UnityEngine.Random.Range(0, 2);
+            int roll = UnityEngine.Random.Range(0, 2);
             // Range with int arguments excludes its upper bound, so every entry of animId can be
             // chosen.
-            int newpx = UnityEngine.Random.Range(0, Mtype[myMap[myX].y[myY]].animId.Length);
-            if (newPos == 0)
+            int animIndex = UnityEngine.Random.Range(0, Mtype[myMap[myX].y[myY]].animId.Length);
+            if (roll == 0)
             {
                 if (UnityEngine.Random.Range(0, 2) == 0)
                 {
-                    for (int n = 0; n < nudWay; n++)
+                    for (int n = 0; n < caughtKinds; n++)
                     {
-                        if (tmpArr[n] == myItem[Mtype[myMap[myX].y[myY]].animId[newpx]].name)
+                        if (tmpArr[n] == myItem[Mtype[myMap[myX].y[myY]].animId[animIndex]].name)
                         {
                             tmpQua[n] += 1;
                             tmpBool = true;
@@ -577,19 +577,19 @@ public class eventCont : MonoBehaviour {
                     }
                     if (tmpBool == false)
                     {
-                        tmpArr[nudWay] = string.Empty + myItem[Mtype[myMap[myX].y[myY]].animId[newpx]].name + string.Empty;
-                        tmpQua[nudWay] = 1;
-                        nudWay++;
+                        tmpArr[caughtKinds] = string.Empty + myItem[Mtype[myMap[myX].y[myY]].animId[animIndex]].name + string.Empty;
+                        tmpQua[caughtKinds] = 1;
+                        caughtKinds++;
                     }
-                    weight += myItem[Mtype[myMap[myX].y[myY]].animId[newpx]].weight;
-                    myItem[Mtype[myMap[myX].y[myY]].animId[newpx]].Quatity += 1;
+                    weight += myItem[Mtype[myMap[myX].y[myY]].animId[animIndex]].weight;
+                    myItem[Mtype[myMap[myX].y[myY]].animId[animIndex]].Quatity += 1;
                 }
             }
         } while (counter > 1);
         string tmpTxt = "you catch ";
-        for (int i = 0; i < nudWay; i++)
+        for (int i = 0; i < caughtKinds; i++)
         {
-            if (i < nudWay - 1)
+            if (i < caughtKinds - 1)
             {
                 tmpTxt += (string.Empty + tmpArr[i] + " x" + tmpQua[i] + " , ");
             }
@@ -598,7 +598,7 @@ public class eventCont : MonoBehaviour {
                 tmpTxt += (string.Empty + tmpArr[i] + " x" + tmpQua[i] + string.Empty);
             }
         }
-        if (nudWay == 0)
+        if (caughtKinds == 0)
         {
             newDisplayTxt.gameObject.SetActive(true);
             newDisplayTxt.GetComponent<txtDisplay>().setString("HUNTING...", "You Get Nothing!", "2 hour");
@@ -616,7 +616,7 @@ public class eventCont : MonoBehaviour {
     {
         eventCont EC = GameObject.FindGameObjectWithTag("eventController").GetComponent<eventCont>();
         GameObject tmpCraftPannel = menu;
-        List<building> Crates = EC.myMap[EC.myX].mapy[EC.myY].BuildingOnMap;
+        List<building> buildings = EC.myMap[EC.myX].mapy[EC.myY].BuildingOnMap;
 
         for (int i = 0; i < tmpCraftPannel.transform.childCount; i++)
         {
@@ -628,14 +628,14 @@ public class eventCont : MonoBehaviour {
                     checker = true;
                     break;
                 case item.reqBuilding.workBanch:
-                    if (Crates.Count > 0)
+                    if (buildings.Count > 0)
                     {
-                        for (int n = 0; n < Crates.Count; n++)
+                        for (int n = 0; n < buildings.Count; n++)
                         {
                             // Building indices 12 and 13 here, and 0 and 6 in the cook menu, are
                             // the fixed slots in myBuilding that these requirement checks compare
                             // against by name.
-                            if (Crates[n].name == EC.myBuilding[12].name)
+                            if (buildings[n].name == EC.myBuilding[12].name)
                             {
                                 checker = true;
                             }
@@ -643,9 +643,9 @@ public class eventCont : MonoBehaviour {
                     }
                     break;
                 case item.reqBuilding.weaponRack:
-                    for (int n = 0; n < Crates.Count; n++)
+                    for (int n = 0; n < buildings.Count; n++)
                     {
-                        if (Crates[n].name == EC.myBuilding[13].name)
+                        if (buildings[n].name == EC.myBuilding[13].name)
                         {
                             checker = true;
                         }
@@ -737,7 +737,7 @@ public class eventCont : MonoBehaviour {
     {
         eventCont EC = GameObject.FindGameObjectWithTag("eventController").GetComponent<eventCont>();
         GameObject tmpCraftPannel = menu;
-        List<building> Crates = EC.myMap[EC.myX].mapy[EC.myY].BuildingOnMap;
+        List<building> buildings = EC.myMap[EC.myX].mapy[EC.myY].BuildingOnMap;
 
         for (int i = 0; i < tmpCraftPannel.transform.childCount; i++)
         {
@@ -746,11 +746,11 @@ public class eventCont : MonoBehaviour {
             switch (EC.myItem[tmpCraftPannel.transform.GetChild(i).GetComponent<craftintSystem>().tmp].ReqBuilding)
             {
                 case item.reqBuilding.firePit:
-                    if (Crates.Count > 0)
+                    if (buildings.Count > 0)
                     {
-                        for (int n = 0; n < Crates.Count; n++)
+                        for (int n = 0; n < buildings.Count; n++)
                         {
-                            if (Crates[n].name == EC.myBuilding[0].name)
+                            if (buildings[n].name == EC.myBuilding[0].name)
                             {
                                 checker = true;
                             }
@@ -759,11 +759,11 @@ public class eventCont : MonoBehaviour {
                     break;
                 case item.reqBuilding.dryMeatRack:
 
-                    if (Crates.Count > 0)
+                    if (buildings.Count > 0)
                     {
-                        for (int n = 0; n < Crates.Count; n++)
+                        for (int n = 0; n < buildings.Count; n++)
                         {
-                            if (Crates[n].name == EC.myBuilding[6].name)
+                            if (buildings[n].name == EC.myBuilding[6].name)
                             {
                                 checker = true;
                             }
@@ -971,12 +971,12 @@ public class eventCont : MonoBehaviour {
                     {
                         // When spoilTime has gone to zero or below, this counts how many whole
                         // spoil periods have passed, plus one: with DefSpoilTime 10 and spoilTime
-                        // -25, integer division gives -2, so tmp is 3. One unit is lost per period
+                        // -25, integer division gives -2, so spoiled is 3. One unit is lost per period
                         // and spoilTime is moved back into the range 1 to DefSpoilTime (-25 + 30 =
                         // 5). A DefSpoilTime of zero would throw here.
-                        int tmp = (myItem[i].spoilTime / myItem[i].DefSpoilTime) * -1 + 1;
-                        myItem[i].spoilTime += myItem[i].DefSpoilTime * tmp;
-                        myItem[i].Quatity -= tmp;
+                        int spoiled = (myItem[i].spoilTime / myItem[i].DefSpoilTime) * -1 + 1;
+                        myItem[i].spoilTime += myItem[i].DefSpoilTime * spoiled;
+                        myItem[i].Quatity -= spoiled;
                         // If spoiling has used up the whole stack, it is left at 0 and the timer is
                         // reset to the full default so a new stack starts fresh.
                         if (myItem[i].Quatity < 1)
@@ -1085,11 +1085,11 @@ public class eventCont : MonoBehaviour {
         }
         // The prefab comes from the eventCont on the TextUI object and not from this instance, so
         // any caller's instance can post messages.
-        GameObject newInvSlot = Instantiate(GameObject.FindGameObjectWithTag("TextUI").GetComponent<eventCont>().InventorySlot) as GameObject;
-        newInvSlot.transform.SetParent(GameObject.FindGameObjectWithTag("TextUI").gameObject.transform);
-        newInvSlot.GetComponent<Text>().text = DisplayText;
-        newInvSlot.transform.localScale = new Vector3(1f, 1f, 1f);
-        newInvSlot.transform.localPosition = new Vector3(newInvSlot.transform.localPosition.x, newInvSlot.transform.localPosition.y, 0f);
+        GameObject newTxt = Instantiate(GameObject.FindGameObjectWithTag("TextUI").GetComponent<eventCont>().InventorySlot) as GameObject;
+        newTxt.transform.SetParent(GameObject.FindGameObjectWithTag("TextUI").gameObject.transform);
+        newTxt.GetComponent<Text>().text = DisplayText;
+        newTxt.transform.localScale = new Vector3(1f, 1f, 1f);
+        newTxt.transform.localPosition = new Vector3(newTxt.transform.localPosition.x, newTxt.transform.localPosition.y, 0f);
         yield return new WaitForSeconds(.1f);
     }
 
