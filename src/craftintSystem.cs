@@ -76,8 +76,7 @@ public class craftintSystem : MonoBehaviour
                 break;
             case item.itemType.poison:
                 // A quarter of the power, by integer division: power 10 gives Energy +2.
-                int tmpCost = getEvent.myItem[tmp].itemPower/4;
-                tmpBufString = tmpBufString + "Energy +" + tmpCost + "\n";
+                tmpBufString = tmpBufString + "Energy +" + getEvent.myItem[tmp].itemPower/4 + "\n";
                 tmpBufString = tmpBufString + "Health -" + getEvent.myItem[tmp].itemPower + "\n";
                 break;
             case item.itemType.eq:
@@ -149,7 +148,7 @@ public class craftintSystem : MonoBehaviour
 		if (getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap.Exists (GetTheID)) {
 			int i = getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap.FindIndex (GetTheID);
             craftPannel.transform.GetChild(7).GetComponent<Text>().text = "you have " + getEvent.myMap[getEvent.myX].mapy[getEvent.myY].BuildingOnMap[i].Quatity + " " + getEvent.myMap[getEvent.myX].mapy[getEvent.myY].BuildingOnMap[i].name;
-			// This runs after updateBuild (line 115), so it overrides the button and message that
+			// This runs after updateBuild above, so it overrides the button and message that
 			// updateBuild set whenever the cap is reached.
 			if (getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Quatity >= getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].maxQuatity) {
 				craftPannel.transform.GetChild (4).gameObject.SetActive (false);
@@ -161,9 +160,9 @@ public class craftintSystem : MonoBehaviour
 				// Each doneAtWatTime slot is a separate production timer.
 				for (int k = 0; k < getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].doneAtWatTime.Length; k++) {
 					// Counts the cycles done by PrivateTime, the one that ends at the slot's time
-					// included. The division is integer division before the rounding: a slot at
-					// 10, time 30 and prosessTime 5 gives 5; time 9 gives 0.
-					int numUpdate = Mathf.RoundToInt((getEvent.PrivateTime-getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].doneAtWatTime[k]+getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].prosessTime)/getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].prosessTime);
+					// included, by integer division: a slot at 10, time 30 and prosessTime 5
+					// gives 5; time 9 gives 0.
+					int numUpdate = (getEvent.PrivateTime-getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].doneAtWatTime[k]+getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].prosessTime)/getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].prosessTime;
 					if (getEvent.myMap [getEvent.myX].mapy [getEvent.myY].BuildingOnMap [i].Contain.Count > 1) {
 						// Collects the indices of Contain entries whose craftMaterial appears in
 						// the animId list of the tile's type. Only those entries can receive
@@ -323,14 +322,11 @@ public class craftintSystem : MonoBehaviour
                 craftPannel.transform.GetChild(4).gameObject.SetActive(true);
                 break;
             case item.itemType.potion:
-                // Adds tmpBufString to itself. It is empty at this point, so only the Health line
-                // shows.
-                tmpBufString = tmpBufString + "" + tmpBufString + "Health +" + getEvent.myItem[tmp].itemPower + "\n";
+                tmpBufString = tmpBufString + "Health +" + getEvent.myItem[tmp].itemPower + "\n";
                 craftPannel.transform.GetChild(4).gameObject.SetActive(true);
                 break;
             case item.itemType.poison:
-                int tmpCost = getEvent.myItem[tmp].itemPower / 4;
-                tmpBufString = tmpBufString + "Energy +" + tmpCost + "\n";
+                tmpBufString = tmpBufString + "Energy +" + getEvent.myItem[tmp].itemPower / 4 + "\n";
                 tmpBufString = tmpBufString + "Health -" + getEvent.myItem[tmp].itemPower + "\n";
                 craftPannel.transform.GetChild(4).gameObject.SetActive(true);
                 break;
@@ -421,7 +417,7 @@ public class craftintSystem : MonoBehaviour
                     break;
                 case item.itemType.potion: getEvent.RegHealth(getEvent.myItem[tmp].itemPower);
                     break;
-                case item.itemType.poison: int tmpN = getEvent.myItem[tmp].itemPower / 4; getEvent.RegEnergy(tmpN); getEvent.ConsumHealth(getEvent.myItem[tmp].itemPower);
+                case item.itemType.poison: getEvent.RegEnergy(getEvent.myItem[tmp].itemPower / 4); getEvent.ConsumHealth(getEvent.myItem[tmp].itemPower);
                     break;
                 case item.itemType.eq: break;
 			case item.itemType.animal:
