@@ -612,17 +612,16 @@ public class eventCont : MonoBehaviour {
 		CountTime (2);
     }
 
-    public void updateCraftMenu(GameObject menu)
+    public void updateCraftMenu(GameObject scroll)
     {
         eventCont EC = GameObject.FindGameObjectWithTag("eventController").GetComponent<eventCont>();
-        GameObject tmpCraftPannel = menu;
         List<building> buildings = EC.myMap[EC.myX].mapy[EC.myY].BuildingOnMap;
 
-        for (int i = 0; i < tmpCraftPannel.transform.childCount; i++)
+        for (int i = 0; i < scroll.transform.childCount; i++)
         {
-            tmpCraftPannel.transform.GetChild(i).GetChild(0).GetComponent<Text>().text = EC.myItem[tmpCraftPannel.transform.GetChild(i).GetComponent<craftintSystem>().tmp].name.ToUpper();
+            scroll.transform.GetChild(i).GetChild(0).GetComponent<Text>().text = EC.myItem[scroll.transform.GetChild(i).GetComponent<craftintSystem>().tmp].name.ToUpper();
             bool checker = false;
-            switch (EC.myItem[tmpCraftPannel.transform.GetChild(i).GetComponent<craftintSystem>().tmp].ReqBuilding)
+            switch (EC.myItem[scroll.transform.GetChild(i).GetComponent<craftintSystem>().tmp].ReqBuilding)
             {
                 case item.reqBuilding.none:
                     checker = true;
@@ -654,18 +653,18 @@ public class eventCont : MonoBehaviour {
                 default:
                     break;
             }
-            tmpCraftPannel.transform.GetChild(i).gameObject.SetActive(checker);
+            scroll.transform.GetChild(i).gameObject.SetActive(checker);
         }
         
         //initialpannel position
-        tmpCraftPannel.GetComponent<RectTransform>().localPosition = EC.scrollLocalPosition[0];
+        scroll.GetComponent<RectTransform>().localPosition = EC.scrollLocalPosition[0];
         //inintial setactive button
-        for (int i = 0; i < tmpCraftPannel.transform.childCount; i++)
+        for (int i = 0; i < scroll.transform.childCount; i++)
         {
-            if (tmpCraftPannel.transform.GetChild(i).gameObject.activeSelf)
+            if (scroll.transform.GetChild(i).gameObject.activeSelf)
             {
-                tmpCraftPannel.transform.GetChild(i).GetComponent<craftintSystem>().setTmpID();
-                tmpCraftPannel.transform.GetChild(i).GetComponent<craftintSystem>().UpdateCraftData();
+                scroll.transform.GetChild(i).GetComponent<craftintSystem>().setTmpID();
+                scroll.transform.GetChild(i).GetComponent<craftintSystem>().UpdateCraftData();
                 break;
             }
         }
@@ -693,10 +692,9 @@ public class eventCont : MonoBehaviour {
     }
 
     //on off button and update exits button inside the build scroll for player choice
-    public void updateBuildMenu(GameObject menu)
+    public void updateBuildMenu(GameObject scroll)
     {
         eventCont EC = GameObject.FindGameObjectWithTag("eventController").GetComponent<eventCont>();
-        GameObject scroll = menu;
         int[] idArr = new int[scroll.transform.childCount];
         
             //initial pannel position
@@ -733,17 +731,16 @@ public class eventCont : MonoBehaviour {
     }
 
     //on off craft button in craft scroll
-    public void updateCookMenu(GameObject menu)
+    public void updateCookMenu(GameObject scroll)
     {
         eventCont EC = GameObject.FindGameObjectWithTag("eventController").GetComponent<eventCont>();
-        GameObject tmpCraftPannel = menu;
         List<building> buildings = EC.myMap[EC.myX].mapy[EC.myY].BuildingOnMap;
 
-        for (int i = 0; i < tmpCraftPannel.transform.childCount; i++)
+        for (int i = 0; i < scroll.transform.childCount; i++)
         {
-            tmpCraftPannel.transform.GetChild(i).GetChild(0).GetComponent<Text>().text = EC.myItem[tmpCraftPannel.transform.GetChild(i).GetComponent<craftintSystem>().tmp].name.ToUpper();
+            scroll.transform.GetChild(i).GetChild(0).GetComponent<Text>().text = EC.myItem[scroll.transform.GetChild(i).GetComponent<craftintSystem>().tmp].name.ToUpper();
             bool checker = false;
-            switch (EC.myItem[tmpCraftPannel.transform.GetChild(i).GetComponent<craftintSystem>().tmp].ReqBuilding)
+            switch (EC.myItem[scroll.transform.GetChild(i).GetComponent<craftintSystem>().tmp].ReqBuilding)
             {
                 case item.reqBuilding.firePit:
                     if (buildings.Count > 0)
@@ -774,16 +771,16 @@ public class eventCont : MonoBehaviour {
                 default:
                     break;
             }
-            tmpCraftPannel.transform.GetChild(i).gameObject.SetActive(checker);
+            scroll.transform.GetChild(i).gameObject.SetActive(checker);
         }
         //initialpannel position
-        tmpCraftPannel.GetComponent<RectTransform>().localPosition = EC.scrollLocalPosition[2];
-        for (int i = 0; i < tmpCraftPannel.transform.childCount; i++)
+        scroll.GetComponent<RectTransform>().localPosition = EC.scrollLocalPosition[2];
+        for (int i = 0; i < scroll.transform.childCount; i++)
         {
-            if (tmpCraftPannel.transform.GetChild(i).gameObject.activeSelf)
+            if (scroll.transform.GetChild(i).gameObject.activeSelf)
             {
-                tmpCraftPannel.transform.GetChild(i).GetComponent<craftintSystem>().setTmpID();
-                tmpCraftPannel.transform.GetChild(i).GetComponent<craftintSystem>().UpdateCraftData();
+                scroll.transform.GetChild(i).GetComponent<craftintSystem>().setTmpID();
+                scroll.transform.GetChild(i).GetComponent<craftintSystem>().UpdateCraftData();
                 break;
             }
         }
@@ -799,7 +796,7 @@ public class eventCont : MonoBehaviour {
     public void updateInventoryMenu(GameObject Pannel)
     {
         eventCont EC = GameObject.FindGameObjectWithTag("eventController").GetComponent<eventCont>();
-        GameObject tmpCraftPannel = EC.SCROLLList[3].gameObject;
+        GameObject scroll = EC.SCROLLList[3];
         //count number of item to create button in inventory PANEL
         int tmpInvNum = 0;
         for (int i = 0; i < EC.myItem.Count; i++)
@@ -820,12 +817,12 @@ public class eventCont : MonoBehaviour {
                 if (EC.myItem[i].Quatity > 0)
                 {
                     bool tmpSetSlot = false;
-                    for (int n = 0; n < tmpCraftPannel.transform.childCount; n++)
+                    for (int n = 0; n < scroll.transform.childCount; n++)
                     {
                         // A slot is matched by item index through craftintSystem.tmp, so an
                         // existing slot is never duplicated. Slots for items whose quantity has
                         // fallen to zero are not removed here.
-                        if (i == tmpCraftPannel.transform.GetChild(n).GetComponent<craftintSystem>().tmp)
+                        if (i == scroll.transform.GetChild(n).GetComponent<craftintSystem>().tmp)
                         {
                             tmpSetSlot = true;
                         }
@@ -833,7 +830,7 @@ public class eventCont : MonoBehaviour {
                     if (!tmpSetSlot)
                     {
                         GameObject newInvSlot = Instantiate(InventorySlot) as GameObject;
-                        newInvSlot.transform.SetParent(tmpCraftPannel.gameObject.transform);
+                        newInvSlot.transform.SetParent(scroll.transform);
                         newInvSlot.transform.localScale = new Vector3(1f, 1f, 1f);
                         newInvSlot.GetComponent<RectTransform>().localPosition = new Vector3(0f, 0f, 0f);
                         newInvSlot.GetComponent<craftintSystem>().tmp = i;
@@ -843,15 +840,15 @@ public class eventCont : MonoBehaviour {
                 }
             }
         }
-        while (tmpCraftPannel.transform.childCount < tmpInvNum);
+        while (scroll.transform.childCount < tmpInvNum);
 
         if (tmpInvNum > 0)
         {
             //initialpannel position
             if (isNormalOpen)
             {
-                tmpCraftPannel.gameObject.transform.GetChild(0).GetComponent<craftintSystem>().setTmpID();
-                tmpCraftPannel.GetComponent<RectTransform>().localPosition = scrollLocalPosition[3];
+                scroll.transform.GetChild(0).GetComponent<craftintSystem>().setTmpID();
+                scroll.GetComponent<RectTransform>().localPosition = scrollLocalPosition[3];
             }
             Pannel.GetComponent<craftintSystem>().craftPannel.GetComponent<craftintSystem>().UpdateInventoryData();
         }
@@ -897,8 +894,8 @@ public class eventCont : MonoBehaviour {
                 // Buttons form a 3x3 grid with row i / 3 as the x offset and column i % 3 as the y
                 // offset, each minus 1. For example i = 5 gives tmp_x 0 and tmp_y +1, and i = 4 is
                 // the current cell.
-                int tmp_x = Mathf.RoundToInt(i / 3) - 1;
-                int tmp_y = Mathf.RoundToInt(i - (tmp_x + 1) * 3) - 1;
+                int tmp_x = i / 3 - 1;
+                int tmp_y = i - (tmp_x + 1) * 3 - 1;
                 mapBtn[i].transform.GetChild(0).GetComponent<Text>().text = Mtype[myMap[myX + tmp_x].y[myY + tmp_y]].name;
                 if (mapBtn[i].transform.childCount == 2)
                 {
